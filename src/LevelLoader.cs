@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class LevelLoader : MonoBehaviour
+{	
+	public Transform currentVehicle;
+	public Transform [] levelsArray = new Transform[GameContants.Total_Levels];
+	public Transform vehiclePositions;
+
+	void Awake(){
+		// Free ride picks a random level before placement, so the start point and level prefab
+		// match.
+		if(GameContants.isFreeRideMode){GameContants.ChangeRandomLevel();}
+		// The loader itself is moved to the level's start point, while only the vehicle gets the
+		// rotation.
+		transform.localPosition = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localPosition.x,
+			vehiclePositions.GetChild (GameContants.currentLevel).localPosition.y,
+			vehiclePositions.GetChild (GameContants.currentLevel).localPosition.z);
+		currentVehicle.localEulerAngles = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.x,
+			vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.y,
+			vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.z);
+	}
+
+	// Use this for initialization
+	void Start ()
+	{
+		Instantiate (levelsArray [GameContants.currentLevel], new Vector3 (0, 0, 0), Quaternion.identity);
+	}	
+
+	public void showNextAutoLevel(){		
+		if(GameContants.isFreeRideMode){GameContants.ChangeRandomLevel();}	
+		// Calls Start again to spawn another level prefab; earlier ones are not removed.
+		Start();		
+	}
+}
