@@ -59,6 +59,7 @@ public class HUD : MonoBehaviour
 		// Passing false only refreshes the icons from the saved state, without toggling.
 		MusicOnOffBTN (false);
 		SoundOnOffBTN (false);
+		showLevelObjectiveDialogWithDelay (0);
 	}
 
 	// Update is called once per frame
@@ -71,8 +72,7 @@ public class HUD : MonoBehaviour
 	public void showLevelObjectiveDialogWithDelay (float delay)
 	{
 		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
-		// The delay argument is ignored; every one of these show methods waits 0 seconds.
-		StartCoroutine (showDialogWithDelay (0, Dialogs.Objective));
+		StartCoroutine (showDialogWithDelay (delay, Dialogs.Objective));
 	}
 
 	public void showLevelPausedDialogWithDelay (float delay)
@@ -80,25 +80,25 @@ public class HUD : MonoBehaviour
 
 		SoundManager.Instance.PlaySound (0);
 		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
-		StartCoroutine (showDialogWithDelay (0, Dialogs.Paused));
+		StartCoroutine (showDialogWithDelay (delay, Dialogs.Paused));
 	}
 
 	public void showLevelFailedDialogWithDelay (float delay)
 	{
 		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
-		StartCoroutine (showDialogWithDelay (0, Dialogs.Failed));
+		StartCoroutine (showDialogWithDelay (delay, Dialogs.Failed));
 	}
 
 	public void showLevelCompleteDialogWithDelay (float delay)
 	{
 		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
-		StartCoroutine (showDialogWithDelay (0, Dialogs.Complete));
+		StartCoroutine (showDialogWithDelay (delay, Dialogs.Complete));
 	}
 
 	public void showLevelRateUsDialogWithDelay (float delay)
 	{
 		GameContants.currentGameState = (int)GameContants.GameStates.Pause;
-		StartCoroutine (showDialogWithDelay (0, Dialogs.RateUs));
+		StartCoroutine (showDialogWithDelay (delay, Dialogs.RateUs));
 	}
 
 

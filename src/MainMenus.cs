@@ -56,7 +56,7 @@ public class MainMenus : MonoBehaviour
 
 			/* Getting Vehicle Lock Stats from PlayPrefs and updating in Gamecontants memory*/
 			for(int i=1;i<3;i++)
-				GameContants.UnlockedVehiclesStatus[i] =  PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_VEHICLE + i,0)==0?false:true;
+				GameContants.UnlockedVehiclesStatus[i] =  PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_VEHICLE + "" + i,0)==0?false:true;
 			
 			Debug.Log ("CL:" + GameContants.UnlockedLevel);
 
@@ -204,15 +204,15 @@ public class MainMenus : MonoBehaviour
 			if (vehicleCost <= GameContants.coinsInHand) {	//Checking Availble no of coins, it should be greater or equal to Coin Required to unlock.
 				
 				GameContants.coinsInHand -= vehicleCost;
-				// The new balance is saved at once, but the vehicle's unlocked state is set only
-				// in memory.
+				// The new balance and the vehicle's unlocked state are saved at once.
 				PlayerPrefs.SetInt (GameContants.PlayPrefNames.COINS_IN_HAND + "", GameContants.coinsInHand);
+				PlayerPrefs.SetInt (GameContants.PlayPrefNames.UNLOCK_VEHICLE + "" + GameContants.currentVehicle, 1);
 				PlayerPrefs.Save ();
 			
 				// (vehicleIndex)updating the unclok status of vehilce
 				GameContants.UnlockedVehiclesStatus [GameContants.currentVehicle] = true;
-				// After a purchase this label shows the remaining balance rather than the price.
-				coinsRequiredForBuyVehicle.text = GameContants.coinsInHand + "";			
+				// After a purchase the coins label shows the remaining balance.
+				cointInHandTxt.text = GameContants.coinsInHand + "";			
 
 				vehicleLock.SetActive (false);			//unlocking in Gui
 
@@ -330,8 +330,8 @@ public class MainMenus : MonoBehaviour
 		if (soundIndex >= 0) {			
 			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [soundIndex];
 		} else {			
-			// Sprite 0 means on and sprite 1 means off.
-			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [SoundManager.Instance.isMusicOnOff () ? 0 : 1];			
+			// Sprite 1 means on and sprite 0 means off.
+			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [SoundManager.Instance.isMusicOnOff () ? 1 : 0];			
 		}		
 	}
 
@@ -344,7 +344,7 @@ public class MainMenus : MonoBehaviour
 		if (soundIndex >= 0) {
 			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [soundIndex];
 		} else {			
-			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [SoundManager.Instance.isSoundOnOff () ? 0 : 1];			
+			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [SoundManager.Instance.isSoundOnOff () ? 1 : 0];			
 		}		
 	}
 

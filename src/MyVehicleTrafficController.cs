@@ -31,18 +31,16 @@ public class MyVehicleTrafficController : MonoBehaviour
 				switch (Random.Range(0,100000)%4) {
 					
 				case 0:
-					// The height is set to -100, so the y > 0 branch below is skipped for these
-					// moves.
-					traffic.position = new Vector3 ((currentVehicle.position.x + Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), -100, (currentVehicle.position.z + Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));								
+					traffic.position = new Vector3 ((currentVehicle.position.x + Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), 0.05f, (currentVehicle.position.z + Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));								
 					break;
 				case 1:
-					traffic.position = new Vector3 ((currentVehicle.position.x - Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), -100, (currentVehicle.position.z - Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));							
+					traffic.position = new Vector3 ((currentVehicle.position.x - Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), 0.05f, (currentVehicle.position.z - Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));							
 					break;
 				case 2:
-					traffic.position = new Vector3 ((currentVehicle.position.x - Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), -100, (currentVehicle.position.z + Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));								
+					traffic.position = new Vector3 ((currentVehicle.position.x - Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), 0.05f, (currentVehicle.position.z + Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));								
 					break;
 				case 3:
-					traffic.position = new Vector3 ((currentVehicle.position.x + Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), -100, (currentVehicle.position.z - Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));							
+					traffic.position = new Vector3 ((currentVehicle.position.x + Random.Range (10, distanceBWFootPathTrafficAndVehicle-1)), 0.05f, (currentVehicle.position.z - Random.Range ( 10,  distanceBWFootPathTrafficAndVehicle-1)));							
 					break;
 				}
 				
