@@ -5,6 +5,7 @@ public class LevelLoader : MonoBehaviour
 	public Transform currentVehicle;
 	public Transform [] levelsArray = new Transform[GameContants.Total_Levels];
 	public Transform vehiclePositions;
+	Transform level;
 
 	void Awake(){
 		// Free ride picks a random level before placement, so the start point and level prefab
@@ -23,12 +24,16 @@ public class LevelLoader : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		Instantiate (levelsArray [GameContants.currentLevel], new Vector3 (0, 0, 0), Quaternion.identity);
+		level = Instantiate (levelsArray [GameContants.currentLevel], new Vector3 (0, 0, 0), Quaternion.identity);
 	}	
 
 	public void showNextAutoLevel(){		
 		if(GameContants.isFreeRideMode){GameContants.ChangeRandomLevel();}	
-		// Calls Start again to spawn another level prefab; earlier ones are not removed.
+		// The earlier level prefab is removed and the vehicle is put at the new level's start point,
+		// then Start spawns the new level prefab.
+		Destroy (level.gameObject);
+		currentVehicle.position = vehiclePositions.GetChild (GameContants.currentLevel).position;
+		currentVehicle.eulerAngles = vehiclePositions.GetChild (GameContants.currentLevel).eulerAngles;
 		Start();		
 	}
 }

@@ -50,9 +50,6 @@ public class MainMenus : MonoBehaviour
 
 			/* Getting Unlock Level from meory and chanding current level to Unlock Level */
 			GameContants.UnlockedLevel = PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_LEVEL + "",0);					
-			// The saved unlocked level indexes levelSprites directly, so it must stay within 0 to
-			// levelSprites.Length - 1.
-			levels.GetComponent<Image>().sprite= levelSprites[GameContants.UnlockedLevel];
 
 			/* Getting Vehicle Lock Stats from PlayPrefs and updating in Gamecontants memory*/
 			for(int i=1;i<3;i++)
@@ -63,7 +60,6 @@ public class MainMenus : MonoBehaviour
 			// A player with no saved coins starts with 500.
 			GameContants.coinsInHand = PlayerPrefs.GetInt(GameContants.PlayPrefNames.COINS_IN_HAND + "",500);
 
-			cointInHandTxt.text = GameContants.coinsInHand + "";
 			
 			PlayerPrefs.Save ();		
 		}		
@@ -76,6 +72,10 @@ public class MainMenus : MonoBehaviour
 		/* Initializing Current level as UnLocked level */
 		GameContants.currentLevel = GameContants.UnlockedLevel;
 		levels.transform.GetChild (0).GetComponent<Text> ().text=(GameContants.currentLevel+1)+"";
+		// The saved unlocked level indexes levelSprites directly, so it must stay within 0 to
+		// levelSprites.Length - 1.
+		levels.GetComponent<Image>().sprite= levelSprites[GameContants.UnlockedLevel];
+		cointInHandTxt.text = GameContants.coinsInHand + "";
 		SoundManager.Instance.PlayMusic (0);		
 		transform.GetChild (0).gameObject.SetActive (true);
 

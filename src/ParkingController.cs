@@ -60,9 +60,9 @@ public class ParkingController : MonoBehaviour
 		if (isVehicleStayInParking) {
 			if (other.tag == "Vehicle") {			
 				
-				// OnTriggerStay fires once per inside collider per physics step, so with four
-				// colliders the time runs about four times faster.
-				currentStayTime += Time.deltaTime;
+				// OnTriggerStay fires once per inside collider per physics step, so each call adds
+				// its share of the step.
+				currentStayTime += Time.deltaTime / triggerCounter;
 				
 				//It shows the diagram on HUD, how much seconds  by currentStayTime allocated
 				if(mHUD!=null)

@@ -44,7 +44,7 @@ public class GameTests
 
 	static void ParkAtBothLots ()
 	{
-		Do ("HUD StartVehicleEngine", "move Vehicle 0 0 50", "wait 5", "move Vehicle 0 0 100", "wait 4");
+		Do ("HUD StartVehicleEngine", "move Vehicle 0 0 50", "wait 9", "move Vehicle 0 0 100", "wait 8");
 	}
 
 	static GameObject Find (string name)
@@ -98,6 +98,7 @@ public class GameTests
 		Do ("HUD showHomeScreen", "wait 1");
 		Assert.NotNull (Find ("MainMenus"));
 		Assert.Equal (1, Count ("showChartBoostInterstitial"));
+		Assert.Equal ("1200", Menus.cointInHandTxt.text);
 	}
 
 	[Fact]
@@ -320,9 +321,11 @@ public class GameTests
 		Play ();
 		Do ("HUD StartVehicleEngine", "move Vehicle 0 0 50", "wait 0.5");
 		HUD hud = Hud;
-		Assert.InRange (Find ("ParkingGauge").GetComponent<Image> ().fillAmount, 0.1f, 0.9f);
+		Assert.InRange (Find ("ParkingGauge").GetComponent<Image> ().fillAmount, 0.05f, 0.15f);
+		Do ("wait 2");
+		Assert.InRange (Find ("ParkingGauge").GetComponent<Image> ().fillAmount, 0.45f, 0.55f);
 		Assert.NotNull (Find ("Lot1 icon"));
-		Do ("wait 1");
+		Do ("wait 2.6");
 		Transform vehicle = Find ("Vehicle").transform;
 		Assert.Equal (90, vehicle.eulerAngles.y);
 		Assert.Null (Find ("Lot1 icon"));
@@ -336,7 +339,7 @@ public class GameTests
 		Assert.Equal (0, hud.GetComponent<RCC_MobileButtons> ().handbrakeInput);
 		Assert.False (vehicle.GetComponent<Rigidbody> ().isKinematic);
 		Assert.Null (Find ("Lot1"));
-		Do ("move Vehicle 0 0 100", "wait 4");
+		Do ("move Vehicle 0 0 100", "wait 7.5");
 		Transform passenger = Find ("Passenger1").transform;
 		Assert.Equal ("LevelLoader", passenger.parent.name);
 		Assert.InRange (Vector3.Distance (Find ("Exit1").transform.position, passenger.position), 0, 0.001f);
@@ -390,6 +393,10 @@ public class GameTests
 		ParkAtBothLots ();
 		Assert.NotEqual (level, GameContants.currentLevel);
 		Assert.NotNull (Find ("Level" + (GameContants.currentLevel + 1) + "(Clone)"));
+		Assert.Null (Find ("Level" + (level + 1) + "(Clone)"));
+		Transform start = Find ("Start" + (GameContants.currentLevel + 1)).transform;
+		Assert.Equal (start.position, Find ("Vehicle").transform.position);
+		Assert.Equal (start.eulerAngles, Find ("Vehicle").transform.eulerAngles);
 		Do ("wait 6");
 		Assert.Null (Find ("CompleteDialog"));
 	}
