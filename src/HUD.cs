@@ -320,7 +320,7 @@ public class HUD : MonoBehaviour
 		case 0:
 
 			RCC_Settings.Instance.useSteeringWheelForSteering = true;
-			RCC_Settings.instance.useAccelerometerForSteering = false;
+			RCC_Settings.Instance.useAccelerometerForSteering = false;
 
 			// Child 0 of each button seems to be a highlight marker; it is hidden on the button
 			// for the active mode.
@@ -330,7 +330,7 @@ public class HUD : MonoBehaviour
 			break;
 		case 1:
 
-			RCC_Settings.instance.useAccelerometerForSteering = true;
+			RCC_Settings.Instance.useAccelerometerForSteering = true;
 			RCC_Settings.Instance.useSteeringWheelForSteering = false;
 
 			steeringBTN.transform.GetChild (0).gameObject.SetActive (true);
@@ -339,7 +339,7 @@ public class HUD : MonoBehaviour
 			break;
 		case 2:
 
-			RCC_Settings.instance.useAccelerometerForSteering = false;
+			RCC_Settings.Instance.useAccelerometerForSteering = false;
 			RCC_Settings.Instance.useSteeringWheelForSteering = false;
 
 			steeringBTN.transform.GetChild (0).gameObject.SetActive (true);

@@ -14,7 +14,7 @@ public class RCC_Settings
 		Mobile
 	}
 
-	public static RCC_Settings instance = new RCC_Settings ();
+	static RCC_Settings instance = new RCC_Settings ();
 
 	public static RCC_Settings Instance {
 		get { return instance; }

@@ -233,9 +233,9 @@ public class GameTests
 		Assert.True (Marker (menus.rightLeftBTN));
 		Play ();
 		Assert.True (RCC_Settings.Instance.useSteeringWheelForSteering);
-		Assert.False (RCC_Settings.instance.useAccelerometerForSteering);
+		Assert.False (RCC_Settings.Instance.useAccelerometerForSteering);
 		Do ("HUD ChangeVehicleControls 1");
-		Assert.True (RCC_Settings.instance.useAccelerometerForSteering);
+		Assert.True (RCC_Settings.Instance.useAccelerometerForSteering);
 		Assert.False (RCC_Settings.Instance.useSteeringWheelForSteering);
 		Assert.False (Marker (Hud.accelerationBTN));
 		Assert.True (Marker (Hud.steeringBTN));
