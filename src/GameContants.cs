@@ -33,9 +33,9 @@ public static class GameContants
 	/// </summary>
 	public static int currentLevel = 4;
 	public static int currentVehicle = 0;
-	public static int currentScene = 0;
+	public static int currentScene = (int)SceneNames.MainMenu;
 	//0=pause, 1=Game play
-	public static int currentGameState = 1;
+	public static int currentGameState = (int)GameStates.GamePlay;
 	public static int coinsInHand = 0;
 	/// <summary>
 	/// Matches a case in HUD.ChangeVehicleControls: 0 steering wheel, 1 accelerometer, 2 neither.

@@ -35,9 +35,9 @@ public class MainMenus : MonoBehaviour
 	//Declading variables for containg sprites of buttons
 	public Sprite[] soundOfOnSprites;
 	public Sprite[] musicOfOnSprites;
-	public Sprite[] vehiclesSprites = new Sprite[3];
+	public Sprite[] vehiclesSprites = new Sprite[GameContants.Total_Vehicles];
 	public String[] vehiclesNames = new String[10];
-	public Sprite[] levelSprites = new Sprite[10];
+	public Sprite[] levelSprites = new Sprite[GameContants.Total_Levels];
 
 	void Start ()
 	{
@@ -52,13 +52,13 @@ public class MainMenus : MonoBehaviour
 			GameContants.UnlockedLevel = PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_LEVEL + "",0);					
 
 			/* Getting Vehicle Lock Stats from PlayPrefs and updating in Gamecontants memory*/
-			for(int i=1;i<3;i++)
+			for(int i=1;i<GameContants.Total_Vehicles;i++)
 				GameContants.UnlockedVehiclesStatus[i] =  PlayerPrefs.GetInt (GameContants.PlayPrefNames.UNLOCK_VEHICLE + "" + i,0)==0?false:true;
 			
 			Debug.Log ("CL:" + GameContants.UnlockedLevel);
 
 			// A player with no saved coins starts with 500.
-			GameContants.coinsInHand = PlayerPrefs.GetInt(GameContants.PlayPrefNames.COINS_IN_HAND + "",500);
+			GameContants.coinsInHand = PlayerPrefs.GetInt(GameContants.PlayPrefNames.COINS_IN_HAND + "",GameContants.Default_Coins_In_Hand);
 
 			
 			PlayerPrefs.Save ();		
@@ -108,9 +108,9 @@ public class MainMenus : MonoBehaviour
         if (modeID == 0)
         {            
             GameContants.isFreeRideMode = true;
-            GameContants.currentScene = 1;
+            GameContants.currentScene = (int)GameContants.SceneNames.GamePlay;
             
-			SceneManager.LoadScene (2);   
+			SceneManager.LoadScene ((int)GameContants.SceneNames.Loading);   
 
         }
         else
@@ -127,8 +127,8 @@ public class MainMenus : MonoBehaviour
 	public void NextLevel ()
 	{
 		SoundManager.Instance.PlaySound (0);	
-		// Levels wrap from index 9 back to 0, so exactly 10 levels and level sprites are assumed.
-		if (GameContants.currentLevel + 1 < 10) {//loading the next level
+		// Levels wrap from the last index back to 0, so levelSprites needs Total_Levels sprites.
+		if (GameContants.currentLevel + 1 < GameContants.Total_Levels) {//loading the next level
 			GameContants.currentLevel++;
 		} else {			//rolling back to 1st Level 		
 			GameContants.currentLevel = 0;
@@ -142,7 +142,7 @@ public class MainMenus : MonoBehaviour
 		if (GameContants.currentLevel - 1 >= 0) {
 			GameContants.currentLevel--;
 		} else {
-			GameContants.currentLevel = 9;
+			GameContants.currentLevel = GameContants.Total_Levels - 1;
 		}
 		showLevel ();
 	}
@@ -193,8 +193,8 @@ public class MainMenus : MonoBehaviour
 	{
 		SoundManager.Instance.PlaySound (0);	
 		if (GameContants.UnlockedVehiclesStatus [GameContants.currentVehicle]) {	//if vehicle is unclock.
-			GameContants.currentScene = 1;
-			SceneManager.LoadScene(2);
+			GameContants.currentScene = (int)GameContants.SceneNames.GamePlay;
+			SceneManager.LoadScene((int)GameContants.SceneNames.Loading);
 		} else {		//if vehicle is not unclock
 
 			//for unlocking the vehicle
@@ -231,7 +231,7 @@ public class MainMenus : MonoBehaviour
 	public void PrivacyPolicy ()
 	{
 		SoundManager.Instance.PlaySound (0);
-		Application.OpenURL("http://studio.example/privacy-policy");
+		Application.OpenURL(GameContants.PrivacyPolicy);
 	}
 
 	public void RateUs ()

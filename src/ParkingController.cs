@@ -46,10 +46,10 @@ public class ParkingController : MonoBehaviour
 				isVehicleStayInParking=false;
 			
 				if(mHUD!=null)
-					mHUD.FilledParkingSprite(0,5f);
+					mHUD.FilledParkingSprite(0,timeRequiredForParkingStay);
 				else{
 					mHUD=GameObject.FindGameObjectWithTag ("HUD").GetComponent<HUD>();                
-					mHUD.FilledParkingSprite(0,5f);
+					mHUD.FilledParkingSprite(0,timeRequiredForParkingStay);
 				}
 			}
 		}
