@@ -288,10 +288,10 @@ public class HUD : MonoBehaviour
 	{
 		SoundManager.Instance.PlaySound (0);
 		// -1 means no toggle; a toggle returns the new state as a sprite index.
-		int actptr=isToggleRequrired?SoundManager.Instance.ToggleMusicVolum ():-1;
-		if (actptr >= 0) {
-			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [actptr];
-			music2BTN.GetComponent<Image> ().sprite = musicOfOnSprites [actptr];
+		int spriteIndex=isToggleRequrired?SoundManager.Instance.ToggleMusicVolum ():-1;
+		if (spriteIndex >= 0) {
+			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [spriteIndex];
+			music2BTN.GetComponent<Image> ().sprite = musicOfOnSprites [spriteIndex];
 		} else {
 			// Sprite index 1 means on and 0 means off; both arrays need at least two entries.
 			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [SoundManager.Instance.isMusicOnOff () ? 1 : 0];
@@ -302,10 +302,10 @@ public class HUD : MonoBehaviour
 	public void SoundOnOffBTN (bool isToggleRequrired)
 	{
 		SoundManager.Instance.PlaySound (0);
-		int actptr=isToggleRequrired?SoundManager.Instance.ToggleSoundVolum ():-1;
-		if (actptr >= 0) {
-			soundBTn.GetComponent<Image> ().sprite = soundOfOnSprites [actptr];
-			sound2BTN.GetComponent<Image> ().sprite = soundOfOnSprites [actptr];
+		int spriteIndex=isToggleRequrired?SoundManager.Instance.ToggleSoundVolum ():-1;
+		if (spriteIndex >= 0) {
+			soundBTn.GetComponent<Image> ().sprite = soundOfOnSprites [spriteIndex];
+			sound2BTN.GetComponent<Image> ().sprite = soundOfOnSprites [spriteIndex];
 		} else {
 			soundBTn.GetComponent<Image> ().sprite = soundOfOnSprites [SoundManager.Instance.isSoundOnOff () ? 1 : 0];
 			sound2BTN.GetComponent<Image> ().sprite = soundOfOnSprites [SoundManager.Instance.isSoundOnOff () ? 1 : 0];

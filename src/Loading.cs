@@ -16,9 +16,9 @@ public class Loading : MonoBehaviour
 	}
 
 
-	IEnumerator LevelCoroutine (int levelName)
+	IEnumerator LevelCoroutine (int sceneIndex)
 	{
-		AsyncOperation async = SceneManager.LoadSceneAsync (levelName);
+		AsyncOperation async = SceneManager.LoadSceneAsync (sceneIndex);
 		async.allowSceneActivation = true;
 		while (!async.isDone) {
 			// Spins the loading icon at 500 degrees per second while the scene loads.

@@ -325,10 +325,10 @@ public class MainMenus : MonoBehaviour
 		SoundManager.Instance.PlaySound (0);		
 		// ToggleMusicVolum returns the new sprite index; passing false passes -1 so the button
 		// just reflects the current state.
-		int soundIndex = isToggleRequrired ? SoundManager.Instance.ToggleMusicVolum () : -1;
+		int spriteIndex = isToggleRequrired ? SoundManager.Instance.ToggleMusicVolum () : -1;
 		
-		if (soundIndex >= 0) {			
-			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [soundIndex];
+		if (spriteIndex >= 0) {			
+			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [spriteIndex];
 		} else {			
 			// Sprite 1 means on and sprite 0 means off.
 			musicBTN.GetComponent<Image> ().sprite = musicOfOnSprites [SoundManager.Instance.isMusicOnOff () ? 1 : 0];			
@@ -339,10 +339,10 @@ public class MainMenus : MonoBehaviour
 	{
 		SoundManager.Instance.PlaySound (0);
 		
-		int soundIndex = isToggleRequrired ? SoundManager.Instance.ToggleSoundVolum () : -1;
+		int spriteIndex = isToggleRequrired ? SoundManager.Instance.ToggleSoundVolum () : -1;
 		
-		if (soundIndex >= 0) {
-			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [soundIndex];
+		if (spriteIndex >= 0) {
+			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [spriteIndex];
 		} else {			
 			soundBTN.GetComponent<Image> ().sprite = soundOfOnSprites [SoundManager.Instance.isSoundOnOff () ? 1 : 0];			
 		}		

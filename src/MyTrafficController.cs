@@ -17,8 +17,7 @@ public class MyTrafficController : MonoBehaviour
 	WaitForSeconds footPathDelay;
 	WaitForSeconds tempDelay = new WaitForSeconds ( 0.15f);
 
-	Vector3 trafficDumyPath = new Vector3(0f,0f,0f);
-	Vector3 pathPos;
+	Vector3 trafficRotation;
 	void Start ()
 	{
 		StartCoroutine (ManageFootPathTraffic ());
@@ -30,7 +29,7 @@ public class MyTrafficController : MonoBehaviour
 	// This function checks if traffic is too far from vehicle repotision that traffic
 	IEnumerator ManageFootPathTraffic ()
 	{	
-		pathPos = new Vector3 (0, currentVehicle.localEulerAngles.y + 45, 0);
+		trafficRotation = new Vector3 (0, currentVehicle.localEulerAngles.y + 45, 0);
 		foreach (Transform traffic in transform) {
 			
 			//Checking the traffic distance from this(script object) to current vehicle.
@@ -63,7 +62,7 @@ public class MyTrafficController : MonoBehaviour
 				traffic.gameObject.SetActive(true); //activing Traffic
 				// Only spawns above ground get the vehicle's heading plus 45 degrees.
 				if (traffic.position.y > 0)
-					traffic.localEulerAngles = pathPos;
+					traffic.localEulerAngles = trafficRotation;
 				
 				yield return tempDelay;
 			}

@@ -6,19 +6,18 @@ public class MyVehicleTrafficController : MonoBehaviour
 	public Transform currentVehicle;
 	public float DelayForFootPathTraffic = 5f;
 	public float distanceBWFootPathTrafficAndVehicle = 20f;
-	WaitForSeconds footPathDelay;
+	WaitForSeconds vehicleTrafficDelay;
 	WaitForSeconds tempDelay = new WaitForSeconds ( 0.15f);
 	
-	Vector3 trafficDumyPath = new Vector3(0f,0f,0f);
 	void Start ()
 	{
-		StartCoroutine (ManageFootPathTraffic ());
-		footPathDelay=new WaitForSeconds(DelayForFootPathTraffic);
+		StartCoroutine (ManageVehicleTraffic ());
+		vehicleTrafficDelay=new WaitForSeconds(DelayForFootPathTraffic);
 	}
 	void Update(){
 	}
 	
-	IEnumerator ManageFootPathTraffic ()
+	IEnumerator ManageVehicleTraffic ()
 	{	foreach (Transform traffic in transform) {
 			//Checking the traffic distance from this(script object) to current vehicle.
 			//Distance between >Max Distance
@@ -55,9 +54,9 @@ public class MyVehicleTrafficController : MonoBehaviour
 				yield return tempDelay;
 			}
 		}
-		yield return footPathDelay;
+		yield return vehicleTrafficDelay;
 		// Restarting the coroutine repeats the sweep every DelayForFootPathTraffic seconds.
-		StartCoroutine (ManageFootPathTraffic ()); 	//Recurrsion to ended the coroutine
+		StartCoroutine (ManageVehicleTraffic ()); 	//Recurrsion to ended the coroutine
 	}
 	
 	//LateUpdate is called after all Update functions have been called
