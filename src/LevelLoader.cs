@@ -13,12 +13,8 @@ public class LevelLoader : MonoBehaviour
 		if(GameContants.isFreeRideMode){GameContants.ChangeRandomLevel();}
 		// The loader itself is moved to the level's start point, while only the vehicle gets the
 		// rotation.
-		transform.localPosition = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localPosition.x,
-			vehiclePositions.GetChild (GameContants.currentLevel).localPosition.y,
-			vehiclePositions.GetChild (GameContants.currentLevel).localPosition.z);
-		currentVehicle.localEulerAngles = new Vector3 (vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.x,
-			vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.y,
-			vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles.z);
+		transform.localPosition = vehiclePositions.GetChild (GameContants.currentLevel).localPosition;
+		currentVehicle.localEulerAngles = vehiclePositions.GetChild (GameContants.currentLevel).localEulerAngles;
 	}
 
 	// Use this for initialization

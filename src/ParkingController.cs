@@ -76,7 +76,7 @@ public class ParkingController : MonoBehaviour
 					isVehicleStayInParking = false;
 					
 					//aligning the vehicle rotation with the parking lot
-					other.transform.parent.parent.transform.eulerAngles = new Vector3 (this.transform.eulerAngles.x,this.transform.eulerAngles.y,this.transform.eulerAngles.z);
+					other.transform.parent.parent.eulerAngles = this.transform.eulerAngles;
 					
 					//Disabling minimap item of parking lot and disabling collider of parking lot
 					this.GetComponent<bl_MiniMapItem>().DestroyItem(true);
@@ -163,7 +163,7 @@ public class ParkingController : MonoBehaviour
 				passengersDown [i].transform.localPosition = new Vector3 (0, 0, 0);
 				// Each leaving passenger is placed at its exit point and then reparented to the
 				// vehicle's container so it stays behind.
-				passengersDown [i].transform.parent = bus.parent.parent.parent.transform;
+				passengersDown [i].transform.parent = bus.parent.parent.parent;
 				
 				SoundManager.Instance.PlaySound (0);
 				
