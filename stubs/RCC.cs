@@ -14,11 +14,7 @@ public class RCC_Settings
 		Mobile
 	}
 
-	static RCC_Settings instance = new RCC_Settings ();
-
-	public static RCC_Settings Instance {
-		get { return instance; }
-	}
+	public static RCC_Settings Instance { get; } = new RCC_Settings ();
 
 	// A mobile game's settings: the on-screen controls.
 	public ControllerType controllerType = ControllerType.Mobile;
